@@ -1,0 +1,9 @@
+namespace AtemWidget {
+    
+    
+    /// <summary>
+    /// App
+    /// </summary>
+    public partial class App : System.Windows.Application {
+    }
+}
