@@ -101,9 +101,9 @@ static class Autostart
                            ?? Registry.CurrentUser.CreateSubKey(RunKey, writable: true);
             // The path is quoted so a path containing spaces is read as one command.
             if (enable)
-                key!.SetValue(AppName, $"\"{Environment.ProcessPath}\"");
+                key.SetValue(AppName, $"\"{Environment.ProcessPath}\"");
             else
-                key!.DeleteValue(AppName, throwOnMissingValue: false);
+                key.DeleteValue(AppName, throwOnMissingValue: false);
         }
         catch { /* fehlgeschlagenes Autostart-Setzen bricht die App nicht ab */ }
     }
