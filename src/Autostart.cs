@@ -16,7 +16,7 @@ static class Autostart
     // erwarten wir genau diesen Fehlercode. Kein Microsoft.Windows.SDK.NET
     // Projektionsdienstmitglied, wir P/Invoken die Fehlernummer selbst.
     [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-    static extern int GetCurrentPackageFullName(ref int packageFullNameLength, StringBuilder packageFullName);
+    static extern int GetCurrentPackageFullName(ref int packageFullNameLength, StringBuilder? packageFullName);
 
     const int APPMODEL_ERROR_NO_PACKAGE = 15700;
 
