@@ -13,8 +13,8 @@ static class Autostart
 
     // APPMODEL_ERROR_NO_PACKAGE = 15700 wird von GetCurrentPackageFullName benutzt
     // fuer "dieser Prozess haengt in keinem MSIX-Container". Bei der unverpackten EXE
-    // erwarten wir genau diesen Fehlercode. Kein Microsoft.Windows.SDK.NET
-    // Projektionsdienstmitglied, wir P/Invoken die Fehlernummer selbst.
+    // erwarten wir genau diesen Fehlercode. Die Funktion gehoert nicht zur Projektion
+    // von Microsoft.Windows.SDK.NET, wir rufen sie per P/Invoke selbst auf.
     [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
     static extern int GetCurrentPackageFullName(ref int packageFullNameLength, StringBuilder? packageFullName);
 
